@@ -47,6 +47,7 @@ namespace InstallIIS7
           proc.WaitForExit();
 
           iRetCode = proc.ExitCode;
+          proc.Dispose();
         }
         catch (Exception)
         {
