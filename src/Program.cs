@@ -63,9 +63,9 @@ namespace InstallIIS7
       return iRetCode;
     }
 
-    private static void ShowProgress(object sig)
+    private static void ShowProgress(object state)
     {
-      var info = (ProgressFormInfo)sig;
+      var info = (ProgressFormInfo)state;
       var frm = new SC.Server.Setup.CustomAction.FrmProgress(info.WaitHandler, info.Title, info.Description);
       frm.ShowDialog();
     }
